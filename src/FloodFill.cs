@@ -390,8 +390,7 @@
                     {
                         if (!((hit.x + i) == hit.x && (hit.y + j) == hit.y))
                         {
-                            // The top bound rows - 1 is exclusive here.
-                            if (((hit.y + j) >= tilesObject[0].transform.position.y) && ((hit.y + j) < (rows - 1)))
+                            if (((hit.y + j) >= tilesObject[0].transform.position.y) && ((hit.y + j) < rows))
                             {
 
                                 if (FindColorOfGameObjectFromPos(hit) == FindColorOfGameObjectFromPos(new Vector2(hit.x + i, hit.y + j)))

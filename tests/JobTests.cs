@@ -30,4 +30,15 @@ public class JobTests
         Assert.Equal(3, FloodFill.topScore);
         Assert.Contains("currentScore: 3", s.Screen());
     }
+
+    [Fact]
+    public void PlayerReachesTheTopRowThroughARegionThatTouchesIt()
+    {
+        Session s = Play.Playing();
+        for (int y = 14; y < 39; y++) Play.Paint(0, (8, y));
+        Play.Paint(1, (8, 39));
+        s.Tap(8, 39);
+        Assert.Equal(39, Play.PlayerAt.y);
+        Assert.Equal(FloodFill.floodSprite, Play.Tile(8, 39).sprite);
+    }
 }
