@@ -88,8 +88,10 @@ public class Session
             for (int x = 0; x < ff.columns; x++) screen.Append(cells.TryGetValue((x, y), out char c) ? c : ' ');
             screen.AppendLine();
         }
+        Collider2D under = Physics2D.OverlapPoint(FloodFill.player.transform.position);
         screen.AppendLine("colors: " + string.Join(" ", colorsSeen.Select((c, i) =>
-            (char)('a' + i) + "=#" + string.Concat(new[] { c.r, c.g, c.b }.Select(v => ((int)Math.Round(v * 255)).ToString("X2"))))));
+            (char)('a' + i) + "=#" + string.Concat(new[] { c.r, c.g, c.b }.Select(v => ((int)Math.Round(v * 255)).ToString("X2")))))
+            + (under != null ? "; @ stands on " + Letter(under.GetComponent<SpriteRenderer>()) : ""));
         foreach (Text text in Object.FindObjectsOfType<Text>()) screen.AppendLine(text.gameObject.name + ": " + text.text);
         screen.AppendLine("panels: " + string.Join(" ", Scenes.Panels.Where(p => GameObject.Find(p) != null)));
         screen.AppendLine("buttons: " + string.Join(" ", Object.FindObjectsOfType<Button>().Where(b => b.interactable).Select(b => b.gameObject.name)));

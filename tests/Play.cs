@@ -66,7 +66,7 @@ static class Play
 
     public static void GameOver(Session s)
     {
-        GameStateManager.gameState = GameStateManager.GameStates.gameover;
+        GameStateManager.gameState = GameStateManager.prevGameState = GameStateManager.GameStates.gameover;
         s.Wait(0.1);
     }
 
