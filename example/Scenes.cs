@@ -61,9 +61,9 @@ public class Scenes
         return go;
     }
 
-    static Text TextObject(string name, GameObject parent, string text)
+    static Text TextObject(string name, GameObject parent, string text, bool active = false)
     {
-        Text t = Child(name, parent, false).AddComponent<Text>();
+        Text t = Child(name, parent, active).AddComponent<Text>();
         t.text = text;
         return t;
     }
@@ -134,8 +134,7 @@ public class Scenes
             Child("lock", character).AddComponent<Image>();
         }
         ButtonObject("backButton", shop, true, ocf.OnBackClick);
-        GameObject shopText = TextObject("shopText", shop, "Characters").gameObject;
-        shopText.SetActive(true);
+        GameObject shopText = TextObject("shopText", shop, "Characters", true).gameObject;
 
         GameObject colorPanel = Child("colorPanel", canvas, false);
         for (int j = 0; j < 6; j++)

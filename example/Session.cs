@@ -73,13 +73,11 @@ public class Session
         FloodFill ff = Object.FindObjectsOfType<FloodFill>().FirstOrDefault();
         if (ff == null || Camera.main == null) return Host.closed ? "(closed)\n" : "(splash screen)\n";
         Dictionary<(int, int), char> cells = new Dictionary<(int, int), char>();
-        const string ranks = "@*$#";
         foreach (SpriteRenderer sr in Object.FindObjectsOfType<SpriteRenderer>())
         {
             (int, int) cell = ((int)Math.Round(sr.transform.position.x), (int)Math.Round(sr.transform.position.y));
             char c = sr.gameObject == FloodFill.player ? '@' : sr.gameObject.tag switch { "bomb" => '*', "coin" => '$', "wall" => '#', _ => Letter(sr) };
-            if (!cells.TryGetValue(cell, out char old) || ranks.IndexOf(c) > -1 && (ranks.IndexOf(old) < 0 || ranks.IndexOf(c) < ranks.IndexOf(old)))
-                cells[cell] = c;
+            if (!cells.TryGetValue(cell, out char old) || Rank(c) < Rank(old)) cells[cell] = c;
         }
         int top = (int)Math.Round(Camera.main.transform.position.y) + 15;
         for (int y = top; y > top - 32; y--)
@@ -97,6 +95,9 @@ public class Session
         screen.AppendLine("buttons: " + string.Join(" ", Object.FindObjectsOfType<Button>().Where(b => b.interactable).Select(b => b.gameObject.name)));
         return screen.ToString();
     }
+
+    /// <summary>Which of the things on one cell shows: the player, then a bomb, a coin, a wall, the tile.</summary>
+    static int Rank(char c) => "@*$#".IndexOf(c) is int i && i >= 0 ? i : 4;
 
     /// <summary>The same color, the same letter; uppercase where the tile shows the flood sprite.</summary>
     char Letter(SpriteRenderer tile)

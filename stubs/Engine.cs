@@ -43,6 +43,7 @@ namespace UnityEngine
                 foreach (MonoBehaviour b in go.components.OfType<MonoBehaviour>())
                     if (b.awoken) Host.Call(b, "OnDisable");
                 go.destroyed = true;
+                foreach (Component c in go.components) c.destroyed = true;
                 Host.objects.Remove(go);
             }
         }

@@ -36,6 +36,10 @@ public class JobTests
         Assert.Equal(3, FloodFill.currentScore);
         Assert.Equal(3, FloodFill.topScore);
         Assert.Contains("currentScore: 3", s.Screen());
+
+        s.Tap(9, 16);
+        Assert.Equal(Play.Palette(1), Play.Tile(8, 14).color);
+        Assert.Equal(new Vector3(7, 16, 0), Play.PlayerAt);
     }
 
     [Fact]
@@ -301,6 +305,8 @@ public class JobTests
         CharacterSelection.isColorUnlocked[18] = true;
         s.Click("shopButton");
         Assert.True(Play.Shown("shop"));
+        Assert.Equal(0, GameObject.Find("Character0").transform.GetChild(1).GetComponent<Image>().color.a);
+        Assert.Equal(1, GameObject.Find("Character1").transform.GetChild(1).GetComponent<Image>().color.a);
         s.Click("Character3");
         Assert.True(Play.Shown("colorPanel"));
         Assert.Equal((Color)Play.Ff.GetComponent<ColorManager>().colorSets[3][1], GameObject.Find("swatch1").GetComponent<Image>().color);
@@ -318,6 +324,12 @@ public class JobTests
         Assert.Equal("tile3", Play.Tile(0, 0).sprite.name);
         Assert.Equal("flood3", FloodFill.floodSprite.name);
         Assert.Contains(Play.Tile(0, 0).color, System.Array.ConvertAll(Play.Ff.GetComponent<ColorManager>().colorSets[3], c => (Color)c));
+
+        Play.GameOver(s);
+        s.Click("shopButton");
+        s.Click("Character0");
+        Assert.True(CharacterSelection.isUnlocked[0]);
+        Assert.Equal("tile0", Play.Tile(0, 0).sprite.name);
     }
 
     [Fact]
