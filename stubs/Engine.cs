@@ -184,7 +184,7 @@ namespace UnityEngine
         internal static bool building, quitPending;
         internal static int pendingScene = -1;
         static int frameCount;
-        public static double time { get; private set; }
+        static double time;
         public static bool closed { get; private set; }
 
         /// <summary>Starts the game afresh: registers the scene builders and loads scene 0.</summary>
