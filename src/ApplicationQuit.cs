@@ -8,13 +8,13 @@ public class ApplicationQuit : MonoBehaviour
     void Update ()
     {
 
-        if (Input.GetKey("escape"))
+        if (Input.GetKeyDown("escape"))
         {
             if (GameStateManager.gameState == GameStateManager.GameStates.playing)
             {
                 GameStateManager.gameState = GameStateManager.GameStates.paused;
             }
-            if (GameStateManager.gameState == GameStateManager.GameStates.paused ||
+            else if (GameStateManager.gameState == GameStateManager.GameStates.paused ||
                 GameStateManager.gameState == GameStateManager.GameStates.gameover|| 
                 GameStateManager.gameState == GameStateManager.GameStates.inMenu ||
                 GameStateManager.gameState == GameStateManager.GameStates.adWatched)

@@ -175,8 +175,8 @@ using System;
                         else
                         {
                             colorsInSet[j].transform.GetChild(0).GetComponent<Image>().color = new Color32(255, 255, 255, 255);
+                            colorsInSet[j].GetComponent<Button>().interactable = true;
                         }
-                        colorsInSet[j].GetComponent<Button>().interactable = true;
                     }
                 }
             }

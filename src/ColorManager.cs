@@ -199,7 +199,8 @@ using System;
 
             showColorText.gameObject.SetActive(true);
             showColorUnlocked.SetActive(true);
-            // Each draw starts its own timer that hides the popup after 3 seconds.
+            // Each draw stops the last draw's timer and starts its own, which hides the popup after 3 seconds.
+            StopAllCoroutines();
             StartCoroutine(wait());
           
             return allColors[idx];

@@ -114,12 +114,12 @@
                     node = FindGameObjectFromPos(player.transform.position);
                     connectedTiles.Remove(new Vector2(i, j));
                     visited.Remove(true);
-                    tilesObject.Remove(FindGameObjectFromPos(new Vector2(i, j)));
+                    // Found in tilesObject rather than through its collider, as a wall may stand over it.
+                    GameObject removedTile = tilesObject.Find(t => (Vector2)t.transform.position == new Vector2(i, j));
+                    tilesObject.Remove(removedTile);
                     gridPositions.Remove(new Vector2(i, j));
                     gridPositions2.Remove(new Vector2(i, j));
-                    // The lookup must happen before Destroy, because it finds the tile through its
-                    // collider.
-                    Destroy(FindGameObjectFromPos(new Vector2(i, j)));
+                    Destroy(removedTile);
                 }
                
             }
@@ -225,6 +225,7 @@
                 {
                     Destroy(spawnedBombs[i]);
                     spawnedBombs.Remove(spawnedBombs[i]);
+                    i--;
                   
                 }
 
@@ -236,6 +237,7 @@
                 {
                     Destroy(spawnedCoins[i]);
                     spawnedCoins.Remove(spawnedCoins[i]);
+                    i--;
 
                 }
 
@@ -247,6 +249,7 @@
                 {
                     Destroy(spawnedWalls[i]);
                     spawnedWalls.Remove(spawnedWalls[i]);
+                    i--;
 
                 }
 
@@ -353,7 +356,8 @@
         void PlatformMaintenaince()
         {
             // With the player at y 8, this is 20. Bombs fill up to 34 (4 items), coins up to 74
-            // (8) and walls up to 94 (10). Counts grow with height.
+            // (8) and walls up to 94 (10), each counted from the last check (0 at first).
+            float lastPlatformCheck = nextPlatformCheck;
             nextPlatformCheck = player.transform.position.y+12;
             Vector2 deltaPos = (Vector2)player.transform.position - prePlayerPos;//get change in position
             // Assumes tilesObject[0] lies in the lowest live row.
@@ -361,13 +365,13 @@
             // Shifts the grid by the whole rows climbed since the last maintenance.
             UpdateGrid(((int)deltaPos.y), minY);
             prePlayerPos = player.transform.position;
-            // Resetting makes each call count its items from 0.
-            spawnedUpto = 0;
+            // Each call counts its items from the last check, so counts stay the same as the player climbs.
+            spawnedUpto = lastPlatformCheck;
             spawnAtRandomPosFromGridPositions(bomb, (nextPlatformCheck + 14));
-            spawnedUpto = 0;
+            spawnedUpto = lastPlatformCheck;
 
             spawnAtRandomPosFromGridPositions(coin, (nextPlatformCheck + 54));
-            spawnedUpto = 0;
+            spawnedUpto = lastPlatformCheck;
 
             spawnAtRandomPosFromGridPositions(wall, (nextPlatformCheck + 74));
 

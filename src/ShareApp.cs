@@ -21,6 +21,7 @@ public class ShareApp : MonoBehaviour {
 
         // Encode the screenshot as a PNG
         byte[] bytes = tShot.EncodeToPNG();
+        Destroy(tShot);
 
         // Build path for screenshot
         string sPath = Application.persistentDataPath + "/MyImage.png";

@@ -137,6 +137,8 @@ namespace UnityEngine
             Host.Resume(c);
             return c;
         }
+
+        public void StopAllCoroutines() => Host.coroutines.RemoveAll(c => c.owner == this);
     }
 
     public class Coroutine
@@ -179,7 +181,7 @@ namespace UnityEngine
     {
         public const float FrameSeconds = 0.1f;
         internal static List<GameObject> objects = new List<GameObject>();
-        static List<Coroutine> coroutines = new List<Coroutine>();
+        internal static List<Coroutine> coroutines = new List<Coroutine>();
         static Dictionary<int, Action> scenes;
         internal static bool building, quitPending;
         internal static int pendingScene = -1;

@@ -36,7 +36,7 @@ namespace UnityEngine.EventSystems
     {
         public static EventSystem current;
         public EventSystem() { current = this; }
-        /// <summary>Taps reach the board: no UI element lies under them.</summary>
-        public bool IsPointerOverGameObject() => false;
+        /// <summary>Taps reach the board: no UI element lies under any touch.</summary>
+        public bool IsPointerOverGameObject(int pointerId) => false;
     }
 }

@@ -145,6 +145,7 @@ public class JobTests
         for (int y = 14; y < 27; y++) Play.Paint(0, (8, y));
         Play.Paint(1, (8, 27));
         GameObject low = Play.Place(Play.Ff.coin, Play.Ff.spawnedCoins, 0, 16);
+        Play.Place(Play.Ff.wall, Play.Ff.spawnedWalls, 0, 5); // over a tile in a row that the climb removes
         s.Tap(8, 27);
         Assert.Equal(27, Play.PlayerAt.y);
         Assert.Equal(53, Play.Ff.rows);
@@ -153,9 +154,17 @@ public class JobTests
         Assert.Equal(52, Play.Ff.tilesObject.Max(t => t.transform.position.y));
         Assert.True(low == null);
         var spawned = Play.Ff.spawnedBombs.Concat(Play.Ff.spawnedCoins).Concat(Play.Ff.spawnedWalls).ToList();
-        Assert.Equal(6 + 10 + 12, spawned.Count);
+        Assert.Equal(3 + 7 + 9, spawned.Count);
         Assert.All(spawned, go => Assert.True(go.transform.position.y >= 39));
         Assert.Equal(spawned.Count, spawned.Select(go => go.transform.position).Distinct().Count());
+
+        // Each climb of as many rows spawns as many items: the counts don't grow with height.
+        Play.Clear();
+        for (int y = 27; y < 40; y++) Play.Paint(0, (8, y));
+        Play.Paint(1, (8, 40));
+        s.Tap(8, 40);
+        Assert.Equal(40, Play.PlayerAt.y);
+        Assert.Equal(3 + 7 + 9, Play.Ff.spawnedBombs.Count + Play.Ff.spawnedCoins.Count + Play.Ff.spawnedWalls.Count);
     }
 
     [Fact]
@@ -195,12 +204,16 @@ public class JobTests
     }
 
     [Fact]
-    public void EscapeQuitsFromPlayAndFromTheMenuAndSaves()
+    public void EscapePausesPlayAndQuitsFromPauseAndTheMenuAndSaves()
     {
         Session s = Play.Playing();
+        Input.Hold("escape");
+        s.Wait(0);
+        s.Key("escape"); // still held: one press
+        Assert.False(s.Closed);
+        Assert.True(Play.Shown("paused"));
         s.Key("escape");
         Assert.True(s.Closed);
-        Assert.Equal(GameStateManager.GameStates.paused, GameStateManager.gameState);
         Assert.True(File.Exists(Path.Combine(Application.persistentDataPath, "playerInfo.dat")));
         s = Play.Launch();
         s.Wait(5);

@@ -40,13 +40,19 @@ static class Play
         Session s = Launch();
         s.Wait(5);
         s.Click("playButton");
+        Clear();
+        return s;
+    }
+
+    /// <summary>Takes away what is spawned and colors the board so that no two neighbouring tiles match.</summary>
+    public static void Clear()
+    {
         foreach (GameObject go in Ff.spawnedBombs.Concat(Ff.spawnedCoins).Concat(Ff.spawnedWalls)) Object.Destroy(go);
         Ff.spawnedBombs.Clear();
         Ff.spawnedCoins.Clear();
         Ff.spawnedWalls.Clear();
         foreach (GameObject tile in Ff.tilesObject)
             tile.GetComponent<SpriteRenderer>().color = Palette(4 + (int)(tile.transform.position.x + tile.transform.position.y) % 2);
-        return s;
     }
 
     public static Color Palette(int k) => Ff.GetComponent<ColorManager>().colorSets[CharacterSelection.selectionIndex][k];
