@@ -145,33 +145,33 @@
                 // are skipped here.
                 if (FindColorOfGameObjectFromPos(new Vector2(n.transform.position.x, n.transform.position.y)) == targetColor)
                 {
-                    // y1 and y2 are the west and east ends of the run along x. z is the row.
-                    int y1 = (int)n.transform.position.x; //<x,??, z>
-                    int y2 = (int)n.transform.position.x; //<x,??, z>
-                    int z = (int)n.transform.position.y; //<x,y, z>
+                    // x1 and x2 are the west and east ends of the run along row y.
+                    int x1 = (int)n.transform.position.x;
+                    int x2 = (int)n.transform.position.x;
+                    int y = (int)n.transform.position.y;
 
-                    while (y1 > 0 && FindColorOfGameObjectFromPos(new Vector2(y1 - 1, z)) == targetColor) 
+                    while (x1 > 0 && FindColorOfGameObjectFromPos(new Vector2(x1 - 1, y)) == targetColor) 
                     {
-                        y1--;        //Move west
+                        x1--;        //Move west
                     }
 
-                    while (y2 < columns - 1 && FindColorOfGameObjectFromPos(new Vector2(y2 + 1, z)) == targetColor) 
+                    while (x2 < columns - 1 && FindColorOfGameObjectFromPos(new Vector2(x2 + 1, y)) == targetColor) 
                     {
-                        y2++;       //Move East
+                        x2++;       //Move East
                     }
 
-                    for (int y = y1; y <= y2; y++)   //Loop through all X values from y1 to y2
+                    for (int x = x1; x <= x2; x++)   //Loop through all X values from x1 to x2
                     {
-                        FindGameObjectFromPos(new Vector2(y, z)).GetComponent<SpriteRenderer>().color = replacementColor;
+                        FindGameObjectFromPos(new Vector2(x, y)).GetComponent<SpriteRenderer>().color = replacementColor;
                         // The south bound is the lowest live row, read from tilesObject[0]. The
                         // north bound is the top row.
-                        if (z > tilesObject[0].transform.position.y && FindColorOfGameObjectFromPos(new Vector2(y, z - 1)) == targetColor)
+                        if (y > tilesObject[0].transform.position.y && FindColorOfGameObjectFromPos(new Vector2(x, y - 1)) == targetColor)
                         {
-                            Q.Enqueue(FindGameObjectFromPos(new Vector2(y, z - 1)));      //south
+                            Q.Enqueue(FindGameObjectFromPos(new Vector2(x, y - 1)));      //south
                         }
-                        if (z < rows - 1 && FindColorOfGameObjectFromPos(new Vector2(y, z + 1)) == targetColor)
+                        if (y < rows - 1 && FindColorOfGameObjectFromPos(new Vector2(x, y + 1)) == targetColor)
                         {
-                            Q.Enqueue(FindGameObjectFromPos(new Vector2(y, z + 1)));       //north
+                            Q.Enqueue(FindGameObjectFromPos(new Vector2(x, y + 1)));       //north
                         }
                     }
                 }
