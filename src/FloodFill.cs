@@ -44,7 +44,7 @@
         List<Vector2> adjacentTiles = new List<Vector2>();
 
         public List<Vector2> gridPositions = new List<Vector2>();
-        List<Vector2> gridPositions2 = new List<Vector2>();
+        List<Vector2> freePositions = new List<Vector2>();
         public List<GameObject> tilesObject = new List<GameObject>();
         public List<GameObject> spawnedBombs = new List<GameObject>();
         public List<GameObject> spawnedCoins = new List<GameObject>();
@@ -101,7 +101,7 @@
 
                     gridPositions.Add(new Vector2(i,j));
 
-                    gridPositions2.Add(new Vector2(i, j));
+                    freePositions.Add(new Vector2(i, j));
                     GameObject tile = (GameObject)Instantiate(floorTile, new Vector2(i, j), Quaternion.identity); //create tile prefab
                     tile.GetComponent<SpriteRenderer>().color = cm.getRandomColor(CharacterSelection.selectionIndex);
                     tile.GetComponent<SpriteRenderer>().sprite = FloodFill.tileSprite;
@@ -118,7 +118,7 @@
                     GameObject removedTile = tilesObject.Find(t => (Vector2)t.transform.position == new Vector2(i, j));
                     tilesObject.Remove(removedTile);
                     gridPositions.Remove(new Vector2(i, j));
-                    gridPositions2.Remove(new Vector2(i, j));
+                    freePositions.Remove(new Vector2(i, j));
                     Destroy(removedTile);
                 }
                
@@ -270,7 +270,7 @@
         {
 
             gridPositions.Clear();
-            gridPositions2.Clear();
+            freePositions.Clear();
 
             // Loop through x axis (columns).
             for (int x = 0; x < columns; x++)
@@ -281,7 +281,7 @@
                     // At each index add a new Vector2 to our list with the x and y coordinates of that position.
                     gridPositions.Add(new Vector2(x, y));
                     
-                    gridPositions2.Add(new Vector2(x, y));
+                    freePositions.Add(new Vector2(x, y));
 
                 }
             }
@@ -309,7 +309,7 @@
 
 
         /// <summary>
-        /// Draws cells without replacement from gridPositions2, so bombs, coins and walls never
+        /// Draws cells without replacement from freePositions, so bombs, coins and walls never
         /// share a cell. Cells below nextPlatformCheck are dropped.
         /// </summary>
         void spawnAtRandomPosFromGridPositions(GameObject itemToSpawn, float upto)
@@ -320,13 +320,13 @@
 
             {
             
-                int randomIndex = UnityEngine.Random.Range(0, gridPositions2.Count);
-                Vector2 temp = gridPositions2[randomIndex];
-                gridPositions2.RemoveAt(randomIndex);
+                int randomIndex = UnityEngine.Random.Range(0, freePositions.Count);
+                Vector2 cell = freePositions[randomIndex];
+                freePositions.RemoveAt(randomIndex);
                 Quaternion tempQ = Quaternion.identity;
-                if (temp.y >= nextPlatformCheck)
+                if (cell.y >= nextPlatformCheck)
                 {
-                    GameObject go = (GameObject)Instantiate(itemToSpawn, temp, tempQ);
+                    GameObject go = (GameObject)Instantiate(itemToSpawn, cell, tempQ);
 
                     if (go.tag == "bomb")
                     {
@@ -419,18 +419,18 @@
         /// </summary>
         void FindMaxYInVisited()
         {
-            Vector2 vVectorCopy = new Vector2(0, 0);
+            Vector2 highestTile = new Vector2(0, 0);
             for (int i = 0; i < connectedTiles.Count; i++)
             {
                 FindGameObjectFromPos(connectedTiles[i]).GetComponent<SpriteRenderer>().sprite = FloodFill.floodSprite;
-                if (vVectorCopy.y < (int)connectedTiles[i].y)
+                if (highestTile.y < (int)connectedTiles[i].y)
                 {
-                    vVectorCopy.y = ((int)connectedTiles[i].y);
-                    vVectorCopy.x = ((int)connectedTiles[i].x);
+                    highestTile.y = ((int)connectedTiles[i].y);
+                    highestTile.x = ((int)connectedTiles[i].x);
                 }
 
             }
-            player.transform.position = new Vector2(vVectorCopy.x, vVectorCopy.y);
+            player.transform.position = new Vector2(highestTile.x, highestTile.y);
         }
 
         /// <summary>
