@@ -69,8 +69,7 @@
             // Any previous player is destroyed first, so only one "player" object exists.
             FloodFill.player = (GameObject)Instantiate(character, new Vector2(8, 14), Quaternion.identity);
             FloodFill.player.name = "player";
-            cameraFollow1 camScript = GetComponent<cameraFollow1>();
-            camScript.followMeIdiot(FloodFill.player);
+            GetComponent<cameraFollow1>().followMeIdiot(FloodFill.player);
 
         }
 
@@ -323,10 +322,9 @@
                 int randomIndex = UnityEngine.Random.Range(0, freePositions.Count);
                 Vector2 cell = freePositions[randomIndex];
                 freePositions.RemoveAt(randomIndex);
-                Quaternion tempQ = Quaternion.identity;
                 if (cell.y >= nextPlatformCheck)
                 {
-                    GameObject go = (GameObject)Instantiate(itemToSpawn, cell, tempQ);
+                    GameObject go = (GameObject)Instantiate(itemToSpawn, cell, Quaternion.identity);
 
                     if (go.tag == "bomb")
                     {
@@ -438,18 +436,11 @@
         /// </summary>
         private Color FindColorOfGameObjectFromPos(Vector2 pos)
         {
-            Color curColor;
-            Collider2D hitCol = Physics2D.OverlapPoint(pos);
-            GameObject hit = hitCol.gameObject;
-            curColor = hit.GetComponent<SpriteRenderer>().color;
-            return curColor;
+            return Physics2D.OverlapPoint(pos).gameObject.GetComponent<SpriteRenderer>().color;
         }
         private GameObject FindGameObjectFromPos(Vector2 pos)
         {
-            GameObject hit;
-            Collider2D hitCol = Physics2D.OverlapPoint(pos);
-            hit = hitCol.gameObject;
-            return hit;
+            return Physics2D.OverlapPoint(pos).gameObject;
         }
         /// <summary>
         /// Order matters: recolor first so DFS sees the merged region. checkFloodContents then
