@@ -52,7 +52,7 @@ using System;
         {
             // Runs every frame, so a character unlocked during play loses its lock overlay (child
             // 1) without a refresh.
-            for (int i = 0; i < 10; i++)
+            for (int i = 0; i < isUnlocked.Length; i++)
             {
                 if (isUnlocked[i])
                 {

@@ -53,11 +53,11 @@ public class SavaAndLoad : MonoBehaviour
             CharacterSelection.selectedTileSprite = data.selectedTileSprite;
             CharacterSelection.selectedFloodTileSprite = data.selectedFloodTileSprite;
             GameStateManager.countNumberOfPlays = data.countNumberOfPlays;
-            for (int i = 0; i < 10; i++)
+            for (int i = 0; i < CharacterSelection.isUnlocked.Length; i++)
             {
                 CharacterSelection.isUnlocked[i] = data.isUnlocked[i];
             }
-            for (int j = 0; j < 60; j++)
+            for (int j = 0; j < CharacterSelection.isColorUnlocked.Length; j++)
             {
                 CharacterSelection.isColorUnlocked[j] = data.isColorUnlocked[j];
             }
