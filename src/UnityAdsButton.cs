@@ -31,7 +31,7 @@ public class UnityAdsButton : MonoBehaviour
         if (_button)
         {
             
-            _button.onClick.AddListener(() => ShowAddPlacement());
+            _button.onClick.AddListener(() => ShowAdPlacement());
             
         }
     }
@@ -51,7 +51,7 @@ public class UnityAdsButton : MonoBehaviour
     
 
 
-    private void ShowAddPlacement()
+    private void ShowAdPlacement()
     {
         if (string.IsNullOrEmpty(zoneId))
         {
