@@ -1,5 +1,5 @@
 // Starts the game as a new launch would (the scripts' static state as at first load, an empty
-// persistent folder, the printed lines captured) and sets up the board for a job.
+// persistent folder, the printed lines captured) and sets up the board for a test.
 using System;
 using System.Collections.Generic;
 using System.IO;

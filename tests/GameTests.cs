@@ -8,7 +8,7 @@ using UnityEngine.UI;
 using Xunit;
 using Object = UnityEngine.Object;
 
-public class JobTests
+public class GameTests
 {
     [Fact]
     public void SplashLoadsTheGameSceneAfterThreeSeconds()
