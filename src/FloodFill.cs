@@ -436,7 +436,7 @@
         /// </summary>
         private Color FindColorOfGameObjectFromPos(Vector2 pos)
         {
-            return Physics2D.OverlapPoint(pos).gameObject.GetComponent<SpriteRenderer>().color;
+            return FindGameObjectFromPos(pos).GetComponent<SpriteRenderer>().color;
         }
         private GameObject FindGameObjectFromPos(Vector2 pos)
         {
